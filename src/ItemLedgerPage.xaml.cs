@@ -1,0 +1,114 @@
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Phone.Controls;
+using StockManager.Model;
+using System;
+using StockManager.ViewModel;
+
+
+
+namespace StockManager
+{
+    public partial class ItemLedgerPage : PhoneApplicationPage
+    {
+        public ItemLedgerPage()
+        {
+            InitializeComponent();
+
+            DataContext = App.ItemViewModel;
+            item.ItemsSource = App.ItemViewModel.ItemsObservableCollection;
+        }
+
+        private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
+        {
+            // With no item chosen, any ledger left from before is cleared.
+            if (item.Text.Trim().Length == 0)
+                ledgerListBox.ItemsSource = null;
+        }
+
+
+        private void item_DropDownClosed(object sender, RoutedPropertyChangedEventArgs<bool> e)
+        {
+            // Clears the ledger when the item choice may have changed, so rows for a different
+            // item are never shown under it.
+            ledgerListBox.ItemsSource = null;
+        }
+
+        /// <summary>
+        /// Builds the ledger for the typed item: an opening-stock row first, then that item's
+        /// movements, each with a running opening and closing.
+        /// </summary>
+        private void GenerateClicked(object sender, RoutedEventArgs e)
+        {
+            string strItemdescription = item.Text.Trim();
+            if (strItemdescription.Length == 0)
+            {
+                ledgerListBox.ItemsSource = null;
+                string messageBoxText = "Item not specified";
+                const string caption = "Notification";
+                MessageBoxButton button = MessageBoxButton.OK;
+                MessageBox.Show(messageBoxText, caption, button);
+                item.Focus();
+
+                return; 
+            }
+            Item itm = App.ItemViewModel.GetItemByDescription(strItemdescription);
+            if (itm == null)
+            {
+                ledgerListBox.ItemsSource = null;
+                string messageBoxText = "Invalid item";
+                const string caption = "Notification";
+                MessageBoxButton button = MessageBoxButton.OK;
+                MessageBox.Show(messageBoxText, caption, button);
+                item.Focus();
+            
+                return; 
+            }
+            ObservableCollection<LedgerRow> LedgerRowsObservableCollection = new ObservableCollection<LedgerRow>();
+
+            int itrTransactions = 0;
+            LedgerRow row;
+            Transaction thisTransaction= new Transaction();
+            // Insert(0) reverses the order, so movements appear in the reverse of their order in
+            // the shared collection.
+            while (itrTransactions < App.TransactionViewModel.TransactionsObservableCollection.Count)
+            {
+                thisTransaction = App.TransactionViewModel.TransactionsObservableCollection[itrTransactions];
+                if (thisTransaction.ItemId == itm.Id)
+                {
+                row = new LedgerRow();
+
+                row.Date = thisTransaction.Date.ToShortDateString();
+                row.QuantityIn = thisTransaction.QuantityIn;
+                row.QuantityOut = thisTransaction.QuantityOut;
+                LedgerRowsObservableCollection.Insert(0,row);
+                }
+                itrTransactions++;
+            }
+            // This row is inserted after the loop, so it always stays first and the running total
+            // starts from opening stock.
+            row = new LedgerRow();
+            row.Date = "Op.Stk";
+            row.QuantityIn = itm.OpeningStock;
+            LedgerRowsObservableCollection.Insert(0,row);
+
+            //compute openings, closings
+
+            itrTransactions = 0;
+            // Example: opening stock 12, then in 5, then out 3. Rows go 0→12, 12→17, 17→14, each
+            // closing becoming the next opening.
+            double currentOpening = 0.0;
+            while (itrTransactions < LedgerRowsObservableCollection.Count)
+            {
+                LedgerRowsObservableCollection[itrTransactions].Opening = currentOpening;
+                LedgerRowsObservableCollection[itrTransactions].Balance = LedgerRowsObservableCollection[itrTransactions].Opening + LedgerRowsObservableCollection[itrTransactions].QuantityIn - LedgerRowsObservableCollection[itrTransactions].QuantityOut;
+                currentOpening = LedgerRowsObservableCollection[itrTransactions].Balance;
+                itrTransactions++;
+            }
+
+            ledgerListBox.ItemsSource = LedgerRowsObservableCollection;
+        
+        }
+    }
+}

@@ -1,0 +1,187 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Navigation;
+using System.Windows.Input;
+using Microsoft.Phone.Controls;
+using StockManager.Model;
+using StockManager.ViewModel;
+
+namespace StockManager
+{
+    public partial class TransactionUpdateForm : PhoneApplicationPage
+    {
+        private TransactionViewModel _TransactionViewModel;
+        /// <summary>
+        /// Values from before the edit, handed to Update alongside the changed entity.
+        /// </summary>
+        private int originalItemId;
+        private double originalQuantityIn;
+        private double originalQuantityOut;
+        public TransactionUpdateForm()
+        {
+            InitializeComponent();
+            _TransactionViewModel = App.TransactionViewModel;
+            DataContext = _TransactionViewModel;
+            AddValidationHandlers();
+            item.ItemsSource = App.ItemViewModel.ItemsObservableCollection;
+        }
+        public void AddValidationHandlers()
+        {
+            quantityIn.AddHandler(TextBox.KeyDownEvent, new KeyEventHandler(ValidateDoubleValue), true);
+            quantityOut.AddHandler(TextBox.KeyDownEvent, new KeyEventHandler(ValidateDoubleValue), true);
+        }
+        private void ValidateDoubleValue(object sender, KeyEventArgs e)
+        {
+            e.Handled = !InputValidator.IsDouble(sender as TextBox, e.Key);
+        }
+        private void resetButton_Click(object sender, RoutedEventArgs e)
+        {
+            // Restores the form from the selected transaction, so SelectedItem must not be null
+            // here.
+            _TransactionViewModel.ItemId = App.TransactionViewModel.SelectedItem.ItemId;
+            _TransactionViewModel.Date = App.TransactionViewModel.SelectedItem.Date;
+            _TransactionViewModel.QuantityIn = App.TransactionViewModel.SelectedItem.QuantityIn;
+            _TransactionViewModel.QuantityOut = App.TransactionViewModel.SelectedItem.QuantityOut;
+
+            // Read after ItemId has been set, so the description matches the restored item.
+            item.Text = _TransactionViewModel.Description;
+            date.Value = _TransactionViewModel.Date;
+            quantityIn.Focus();
+            
+        }
+        private void cancelButton_Click(object sender, EventArgs e)
+        {
+            NavigationService.GoBack();
+        }
+        private void editButton_Click(object sender, EventArgs e)
+        {
+            DateTime? transactionDate = date.Value;
+
+            string itemName = item.Text.Trim();
+            if (itemName.Length == 0)
+            {
+                string messageBoxText = "Item required";
+                const string caption = "Notification";
+                MessageBoxButton button = MessageBoxButton.OK;
+                MessageBox.Show(messageBoxText, caption, button);
+                item.Focus();
+                return;
+            }
+
+            double qtyIn = 0.0;
+            if (quantityIn.Text.Trim().Length == 0)
+            {
+                quantityIn.Text = "0";
+                qtyIn = 0.0;
+            }
+            else if (!Double.TryParse(quantityIn.Text.Trim(), out qtyIn))
+            {
+                string messageBoxText = "Quantity in should be a number.";
+                const string caption = "Notification";
+                MessageBoxButton button = MessageBoxButton.OK;
+                MessageBox.Show(messageBoxText, caption, button);
+                quantityIn.Focus();
+                return;
+            }
+
+            double qtyOut = 0.0;
+            if (quantityOut.Text.Trim().Length == 0)
+            {
+                quantityOut.Text = "0";
+                qtyOut = 0.0;
+
+            }
+            else if (!Double.TryParse(quantityOut.Text.Trim(), out qtyOut))
+            {
+                string messageBoxText = "Quantity out should be a number.";
+                const string caption = "Notification";
+                MessageBoxButton button = MessageBoxButton.OK;
+                MessageBox.Show(messageBoxText, caption, button);
+                quantityOut.Focus();
+                return;
+            }
+            if (qtyIn < 0.0)
+            {
+                string messageBoxText = "Quantity in cannot be negative.";
+                const string caption = "Notification";
+                MessageBoxButton button = MessageBoxButton.OK;
+                MessageBox.Show(messageBoxText, caption, button);
+                quantityIn.Focus();
+                return;
+            }
+            if (qtyOut < 0.0)
+            {
+                string messageBoxText = "Quantity out cannot be negative.";
+                const string caption = "Notification";
+                MessageBoxButton button = MessageBoxButton.OK;
+                MessageBox.Show(messageBoxText, caption, button);
+                quantityOut.Focus();
+                return;
+            }
+            Item itm = App.ItemViewModel.GetItemByDescription(itemName);
+
+            if (itm == null)
+            {
+                string messageBoxText = "That item does not exist.";
+                const string caption = "Notification";
+                MessageBoxButton button = MessageBoxButton.OK;
+                MessageBox.Show(messageBoxText, caption, button);
+                item.Focus();
+                return;
+            }
+            if (qtyIn == 0.0 && qtyOut == 0.0)
+            {
+                string messageBoxText = "Both quantities cannot be zero.";
+                const string caption = "Notification";
+                MessageBoxButton button = MessageBoxButton.OK;
+                MessageBox.Show(messageBoxText, caption, button);
+                quantityIn.Focus();
+                return;
+            }
+
+
+
+            int iItemId = itm.Id;
+            App.TransactionViewModel.ItemId = iItemId;
+            BindingExpression bindingExpression = date.GetBindingExpression(DatePicker.ValueProperty);
+            if (bindingExpression != null) bindingExpression.UpdateSource();
+            bindingExpression = item.GetBindingExpression(AutoCompleteBox.TextProperty);
+            if (bindingExpression != null) bindingExpression.UpdateSource();
+            bindingExpression = quantityIn.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null) bindingExpression.UpdateSource();
+            bindingExpression = quantityOut.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null) bindingExpression.UpdateSource();
+
+            // t is the selected object itself and is edited in place. The old values must be
+            // copied before the setters below overwrite them.
+            Transaction t = App.TransactionViewModel.SelectedItem;
+            originalItemId = t.ItemId;
+            originalQuantityIn = t.QuantityIn;
+            originalQuantityOut = t.QuantityOut;
+            t.Date = (DateTime)transactionDate;
+            t.ItemId = iItemId;
+            t.QuantityIn = qtyIn;
+            t.QuantityOut = qtyOut;
+
+            // Receives the entity already holding its new values, plus the item and quantities it
+            // had before.
+            App.TransactionViewModel.Update(t, originalItemId,originalQuantityIn,originalQuantityOut);
+
+            string messageBoxTextendit = "Transaction updated";
+            const string captionedit = "Notification";
+            MessageBoxButton buttonedit = MessageBoxButton.OK;
+            MessageBox.Show(messageBoxTextendit, captionedit, buttonedit);
+            // Reset reloads from SelectedItem, which is now t with its new values, so the form
+            // shows what was saved.
+            resetButton_Click(null, null);
+            item.Focus();
+            // Keeps the edited transaction selected for any later reset or edit.
+            App.TransactionViewModel.SelectedItem = t;
+        }
+        private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
+        {
+        }
+    }
+}
