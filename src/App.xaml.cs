@@ -14,6 +14,8 @@ namespace StockManager
 {
     public partial class App : Application
     {
+        private bool _contentLoaded;
+
         /// <summary>
         /// Set elsewhere at sign-in; cleared to null when the user leaves the options page.
         /// </summary>
@@ -210,5 +212,16 @@ namespace StockManager
         }
 
         #endregion
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/StockManager;component/App.xaml", System.UriKind.Relative));
+        }
     }
 }

@@ -9,6 +9,14 @@ namespace StockManager
 {
     public partial class CloseTransactionsPage : PhoneApplicationPage
     {
+        internal System.Windows.Controls.Grid LayoutRoot;
+        internal System.Windows.Controls.StackPanel TitlePanel;
+        internal System.Windows.Controls.TextBlock ApplicationTitle;
+        internal System.Windows.Controls.TextBlock PageTitle;
+        internal System.Windows.Controls.Grid ContentPanel;
+        internal System.Windows.Controls.Button closeButton;
+        private bool _contentLoaded;
+
         public CloseTransactionsPage()
         {
             InitializeComponent();
@@ -36,6 +44,23 @@ namespace StockManager
                 if (NavigationService.CanGoBack)
                     NavigationService.GoBack();
             }
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/StockManager;component/CloseTransactionsPage.xaml", System.UriKind.Relative));
+            this.LayoutRoot = ((System.Windows.Controls.Grid)(this.FindName("LayoutRoot")));
+            this.TitlePanel = ((System.Windows.Controls.StackPanel)(this.FindName("TitlePanel")));
+            this.ApplicationTitle = ((System.Windows.Controls.TextBlock)(this.FindName("ApplicationTitle")));
+            this.PageTitle = ((System.Windows.Controls.TextBlock)(this.FindName("PageTitle")));
+            this.ContentPanel = ((System.Windows.Controls.Grid)(this.FindName("ContentPanel")));
+            this.closeButton = ((System.Windows.Controls.Button)(this.FindName("closeButton")));
         }
     }
 }

@@ -12,6 +12,16 @@ namespace StockManager
 {
     public partial class ItemLedgerPage : PhoneApplicationPage
     {
+        internal System.Windows.Controls.Grid LayoutRoot;
+        internal System.Windows.Controls.StackPanel TitlePanel;
+        internal System.Windows.Controls.TextBlock ApplicationTitle;
+        internal System.Windows.Controls.TextBlock PageTitle;
+        internal System.Windows.Controls.Grid ContentPanel;
+        internal Microsoft.Phone.Controls.AutoCompleteBox item;
+        internal System.Windows.Controls.Button generateButton;
+        internal System.Windows.Controls.ListBox ledgerListBox;
+        private bool _contentLoaded;
+
         public ItemLedgerPage()
         {
             InitializeComponent();
@@ -109,6 +119,25 @@ namespace StockManager
 
             ledgerListBox.ItemsSource = LedgerRowsObservableCollection;
         
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/StockManager;component/ItemLedgerPage.xaml", System.UriKind.Relative));
+            this.LayoutRoot = ((System.Windows.Controls.Grid)(this.FindName("LayoutRoot")));
+            this.TitlePanel = ((System.Windows.Controls.StackPanel)(this.FindName("TitlePanel")));
+            this.ApplicationTitle = ((System.Windows.Controls.TextBlock)(this.FindName("ApplicationTitle")));
+            this.PageTitle = ((System.Windows.Controls.TextBlock)(this.FindName("PageTitle")));
+            this.ContentPanel = ((System.Windows.Controls.Grid)(this.FindName("ContentPanel")));
+            this.item = ((Microsoft.Phone.Controls.AutoCompleteBox)(this.FindName("item")));
+            this.generateButton = ((System.Windows.Controls.Button)(this.FindName("generateButton")));
+            this.ledgerListBox = ((System.Windows.Controls.ListBox)(this.FindName("ledgerListBox")));
         }
     }
 }

@@ -9,6 +9,14 @@ namespace StockManager
 {
 	public partial class ItemsViewPage : PhoneApplicationPage
 	{
+        internal System.Windows.Controls.Grid LayoutRoot;
+        internal System.Windows.Controls.StackPanel TitlePanel;
+        internal System.Windows.Controls.TextBlock ApplicationTitle;
+        internal System.Windows.Controls.TextBlock PageTitle;
+        internal System.Windows.Controls.Grid ContentPanel;
+        internal System.Windows.Controls.ListBox itemsListBox;
+        private bool _contentLoaded;
+
 		// Constructor
         public ItemsViewPage()
 		{
@@ -82,8 +90,7 @@ namespace StockManager
         }
         private void ApplicationBarIconButton_Click(object sender, EventArgs e)
         {
-            // This checks the count before the add, so the list can still grow to 2001 items.
-            if (App.ItemViewModel.ItemsObservableCollection.Count > 2000)
+            if (App.ItemViewModel.ItemsObservableCollection.Count >= 2000)
             {
                 MessageBox.Show("Stock of more than 2000 Items cannot be maintained");
                 return;
@@ -96,6 +103,23 @@ namespace StockManager
             App.ItemViewModel.UnitOfMeasurement ="";
             App.ItemViewModel.ReorderLevel = 0;
             NavigationService.Navigate(new Uri("/CreateItemForm.xaml", UriKind.Relative));
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/StockManager;component/ItemsViewPage.xaml", System.UriKind.Relative));
+            this.LayoutRoot = ((System.Windows.Controls.Grid)(this.FindName("LayoutRoot")));
+            this.TitlePanel = ((System.Windows.Controls.StackPanel)(this.FindName("TitlePanel")));
+            this.ApplicationTitle = ((System.Windows.Controls.TextBlock)(this.FindName("ApplicationTitle")));
+            this.PageTitle = ((System.Windows.Controls.TextBlock)(this.FindName("PageTitle")));
+            this.ContentPanel = ((System.Windows.Controls.Grid)(this.FindName("ContentPanel")));
+            this.itemsListBox = ((System.Windows.Controls.ListBox)(this.FindName("itemsListBox")));
         }
 	}
 }

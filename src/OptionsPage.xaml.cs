@@ -9,6 +9,25 @@ namespace StockManager
 {
     public partial class OptionsPage : PhoneApplicationPage
     {
+        internal System.Windows.Controls.Grid LayoutRoot;
+        internal System.Windows.Controls.StackPanel TitlePanel;
+        internal System.Windows.Controls.TextBlock ApplicationTitle;
+        internal System.Windows.Controls.TextBlock PageTitle;
+        internal System.Windows.Controls.Grid ContentPanel;
+        internal System.Windows.Controls.TextBlock itemOption;
+        internal System.Windows.Controls.TextBlock updatePasswordOption;
+        internal System.Windows.Controls.TextBlock exitOption;
+        internal System.Windows.Controls.TextBlock viewItemsOption;
+        internal System.Windows.Controls.TextBlock stockInOutOption;
+        internal System.Windows.Controls.TextBlock stockStatementOption;
+        internal System.Windows.Controls.TextBlock reorderListOption;
+        internal System.Windows.Controls.TextBlock itemLedgerOption;
+        internal System.Windows.Controls.TextBlock deleteAllTransactionsOption;
+        internal System.Windows.Controls.TextBlock deleteAllItemsOption;
+        internal System.Windows.Controls.TextBlock closeTransactions;
+        internal System.Windows.Controls.TextBlock aboutOption;
+        private bool _contentLoaded;
+
         public OptionsPage()
         {
             InitializeComponent();
@@ -16,7 +35,7 @@ namespace StockManager
 
         private void itemOption_Tap(object sender, GestureEventArgs e)
         {
-            NavigationService.Navigate(new Uri("/ItemMasterForm.xaml", UriKind.Relative));
+            NavigationService.Navigate(new Uri("/CreateItemForm.xaml", UriKind.Relative));
         }
 
         private void updatePasswordOption_Tap(object sender, GestureEventArgs e)
@@ -169,6 +188,34 @@ namespace StockManager
         private void aboutOption_Tap(object sender, GestureEventArgs e)
         {
             NavigationService.Navigate(new Uri("/About.xaml", UriKind.Relative));
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/StockManager;component/OptionsPage.xaml", System.UriKind.Relative));
+            this.LayoutRoot = ((System.Windows.Controls.Grid)(this.FindName("LayoutRoot")));
+            this.TitlePanel = ((System.Windows.Controls.StackPanel)(this.FindName("TitlePanel")));
+            this.ApplicationTitle = ((System.Windows.Controls.TextBlock)(this.FindName("ApplicationTitle")));
+            this.PageTitle = ((System.Windows.Controls.TextBlock)(this.FindName("PageTitle")));
+            this.ContentPanel = ((System.Windows.Controls.Grid)(this.FindName("ContentPanel")));
+            this.itemOption = ((System.Windows.Controls.TextBlock)(this.FindName("itemOption")));
+            this.updatePasswordOption = ((System.Windows.Controls.TextBlock)(this.FindName("updatePasswordOption")));
+            this.exitOption = ((System.Windows.Controls.TextBlock)(this.FindName("exitOption")));
+            this.viewItemsOption = ((System.Windows.Controls.TextBlock)(this.FindName("viewItemsOption")));
+            this.stockInOutOption = ((System.Windows.Controls.TextBlock)(this.FindName("stockInOutOption")));
+            this.stockStatementOption = ((System.Windows.Controls.TextBlock)(this.FindName("stockStatementOption")));
+            this.reorderListOption = ((System.Windows.Controls.TextBlock)(this.FindName("reorderListOption")));
+            this.itemLedgerOption = ((System.Windows.Controls.TextBlock)(this.FindName("itemLedgerOption")));
+            this.deleteAllTransactionsOption = ((System.Windows.Controls.TextBlock)(this.FindName("deleteAllTransactionsOption")));
+            this.deleteAllItemsOption = ((System.Windows.Controls.TextBlock)(this.FindName("deleteAllItemsOption")));
+            this.closeTransactions = ((System.Windows.Controls.TextBlock)(this.FindName("closeTransactions")));
+            this.aboutOption = ((System.Windows.Controls.TextBlock)(this.FindName("aboutOption")));
         }
     }
 }

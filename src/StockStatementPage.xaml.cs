@@ -7,6 +7,14 @@ namespace StockManager
 {
     public partial class StockStatementPage : PhoneApplicationPage
     {
+        internal System.Windows.Controls.Grid LayoutRoot;
+        internal System.Windows.Controls.StackPanel TitlePanel;
+        internal System.Windows.Controls.TextBlock ApplicationTitle;
+        internal System.Windows.Controls.TextBlock PageTitle;
+        internal System.Windows.Controls.Grid ContentPanel;
+        internal System.Windows.Controls.ListBox itemsListBox;
+        private bool _contentLoaded;
+
         public StockStatementPage()
         {
             InitializeComponent();
@@ -29,6 +37,23 @@ namespace StockManager
             {
                 itemsListBox.ScrollIntoView(itemsListBox.SelectedValue);
             }                
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/StockManager;component/StockStatementPage.xaml", System.UriKind.Relative));
+            this.LayoutRoot = ((System.Windows.Controls.Grid)(this.FindName("LayoutRoot")));
+            this.TitlePanel = ((System.Windows.Controls.StackPanel)(this.FindName("TitlePanel")));
+            this.ApplicationTitle = ((System.Windows.Controls.TextBlock)(this.FindName("ApplicationTitle")));
+            this.PageTitle = ((System.Windows.Controls.TextBlock)(this.FindName("PageTitle")));
+            this.ContentPanel = ((System.Windows.Controls.Grid)(this.FindName("ContentPanel")));
+            this.itemsListBox = ((System.Windows.Controls.ListBox)(this.FindName("itemsListBox")));
         }
     }
 }

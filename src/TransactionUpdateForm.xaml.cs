@@ -12,6 +12,18 @@ namespace StockManager
 {
     public partial class TransactionUpdateForm : PhoneApplicationPage
     {
+        internal System.Windows.Controls.Grid LayoutRoot;
+        internal System.Windows.Controls.StackPanel TitlePanel;
+        internal System.Windows.Controls.TextBlock ApplicationTitle;
+        internal System.Windows.Controls.TextBlock PageTitle;
+        internal System.Windows.Controls.Grid ContentPanel;
+        internal Microsoft.Phone.Controls.DatePicker date;
+        internal Microsoft.Phone.Controls.AutoCompleteBox item;
+        internal System.Windows.Controls.TextBox quantityIn;
+        internal System.Windows.Controls.TextBox quantityOut;
+        internal System.Windows.Controls.Button resetButton;
+        private bool _contentLoaded;
+
         private TransactionViewModel _TransactionViewModel;
         /// <summary>
         /// Values from before the edit, handed to Update alongside the changed entity.
@@ -182,6 +194,27 @@ namespace StockManager
         }
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
         {
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/StockManager;component/TransactionUpdateForm.xaml", System.UriKind.Relative));
+            this.LayoutRoot = ((System.Windows.Controls.Grid)(this.FindName("LayoutRoot")));
+            this.TitlePanel = ((System.Windows.Controls.StackPanel)(this.FindName("TitlePanel")));
+            this.ApplicationTitle = ((System.Windows.Controls.TextBlock)(this.FindName("ApplicationTitle")));
+            this.PageTitle = ((System.Windows.Controls.TextBlock)(this.FindName("PageTitle")));
+            this.ContentPanel = ((System.Windows.Controls.Grid)(this.FindName("ContentPanel")));
+            this.date = ((Microsoft.Phone.Controls.DatePicker)(this.FindName("date")));
+            this.item = ((Microsoft.Phone.Controls.AutoCompleteBox)(this.FindName("item")));
+            this.quantityIn = ((System.Windows.Controls.TextBox)(this.FindName("quantityIn")));
+            this.quantityOut = ((System.Windows.Controls.TextBox)(this.FindName("quantityOut")));
+            this.resetButton = ((System.Windows.Controls.Button)(this.FindName("resetButton")));
         }
     }
 }

@@ -86,7 +86,7 @@ namespace StockManager
 
         private void ApplicationBarIconButton_Click(object sender, EventArgs e)
         {
-            if (App.TransactionViewModel.TransactionsObservableCollection.Count > 50000)
+            if (App.TransactionViewModel.TransactionsObservableCollection.Count >= 50000)
             {
                 MessageBox.Show("More that 50000 transactions cannot be maintained");
                 return;

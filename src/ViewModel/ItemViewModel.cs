@@ -124,7 +124,7 @@ namespace StockManager.ViewModel
         public double StockInHand
         {
             // Always computed as opening + in - out, and the setter ignores its value. Example: 10
-            // + 5 - 3 gives 8.
+            // + 5 - 3 gives 12.
             get { return _OpeningStock + _TotalIn - _TotalOut; }
             set
             {
@@ -268,7 +268,7 @@ namespace StockManager.ViewModel
         public void CloseTransactions()
         {
             // Carries the stock forward: opening becomes in-hand and in and out go to zero. For
-            // example 10+5-3 becomes opening 8. The log is cleared only after this, because
+            // example 10+5-3 becomes opening 12. The log is cleared only after this, because
             // clearing it first would reverse nothing and lose the movements.
             for (int i = 0; i < ItemsObservableCollection.Count; i++)
             {
