@@ -29,12 +29,9 @@ namespace System.Windows
 
     public sealed class RoutedEvent
     {
-        internal RoutedEvent(string name)
+        internal RoutedEvent()
         {
-            Name = name;
         }
-
-        internal string Name { get; private set; }
     }
 
     public class RoutedEventArgs : EventArgs
@@ -59,7 +56,7 @@ namespace System.Windows
 
     public class UIElement : DependencyObject
     {
-        public static readonly RoutedEvent KeyDownEvent = new RoutedEvent("KeyDown");
+        public static readonly RoutedEvent KeyDownEvent = new RoutedEvent();
 
         private readonly List<Tuple<RoutedEvent, Delegate, bool>> handlers = new List<Tuple<RoutedEvent, Delegate, bool>>();
 

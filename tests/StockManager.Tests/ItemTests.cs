@@ -9,6 +9,17 @@ namespace StockManager.Tests
         public static readonly string[] AddSoap = { "tap itemOption", "type item Soap", "type openingStock 10", "type unitOfMeasurement pcs", "type reorderLevel 2", "tap add", "back" };
 
         /// <summary>
+        /// Signed in with Soap (opening 10, reorder level 2) and Bread (opening 0), on OptionsPage.
+        /// </summary>
+        internal static Phone WithSoapAndBread()
+        {
+            Phone phone = Phone.SignedIn();
+            phone.Run(AddSoap);
+            phone.Run("tap itemOption", "type item Bread", "type unitOfMeasurement loaf", "tap add", "back");
+            return phone;
+        }
+
+        /// <summary>
         /// A list of the given length whose rows are not stored, to reach the list limits quickly.
         /// </summary>
         internal sealed class Filled<T> : SortedObservableCollection<T> where T : System.IComparable, new()
@@ -51,9 +62,7 @@ namespace StockManager.Tests
         [Fact]
         public void ItemsViewAddsThroughTheFormAndRefusesAtTwoThousandItems()
         {
-            Phone phone = Phone.SignedIn();
-            phone.Run(AddSoap);
-            phone.Run("tap itemOption", "type item Bread", "type unitOfMeasurement loaf", "tap add", "back");
+            Phone phone = WithSoapAndBread();
             phone.Run("tap viewItemsOption", "tap add");
             Assert.Contains("Item Added", phone.Run("type item Apple", "type openingStock 1", "type unitOfMeasurement kg", "tap add"));
             string shown = phone.Run("tap cancel", "show");
@@ -72,9 +81,7 @@ namespace StockManager.Tests
         [Fact]
         public void EditItemShowsResetsAndStoresTheChange()
         {
-            Phone phone = Phone.SignedIn();
-            phone.Run(AddSoap);
-            phone.Run("tap itemOption", "type item Bread", "type unitOfMeasurement loaf", "tap add", "back");
+            Phone phone = WithSoapAndBread();
             string shown = phone.Run("tap viewItemsOption", "tap itemsListBox 1 edit", "show").Replace("\r", "");
             Assert.Contains("item: Soap\n", shown);
             Assert.Contains("openingStock: 10\n", shown);
@@ -95,9 +102,7 @@ namespace StockManager.Tests
         [Fact]
         public void DeleteItemIsRefusedWhileMovementsNameItAndAsksFirst()
         {
-            Phone phone = Phone.SignedIn();
-            phone.Run(AddSoap);
-            phone.Run("tap itemOption", "type item Bread", "type unitOfMeasurement loaf", "tap add", "back");
+            Phone phone = WithSoapAndBread();
             phone.Run("tap stockInOutOption", "tap add", "type item soap", "type quantityIn 1", "tap add", "back", "back");
 
             phone.Run("tap viewItemsOption");

@@ -7,13 +7,12 @@ namespace StockManager.Tests
     public class MovementTests
     {
         /// <summary>
-        /// Signed in with Soap (opening 10, reorder level 2) and Bread (opening 0), on TransactionsViewPage.
+        /// Soap (opening 10) and Bread (opening 0), on TransactionsViewPage.
         /// </summary>
         private static Phone WithItems()
         {
-            Phone phone = Phone.SignedIn();
-            phone.Run(ItemTests.AddSoap);
-            phone.Run("tap itemOption", "type item Bread", "type unitOfMeasurement loaf", "tap add", "back", "tap stockInOutOption");
+            Phone phone = ItemTests.WithSoapAndBread();
+            phone.Run("tap stockInOutOption");
             return phone;
         }
 
