@@ -76,6 +76,9 @@ namespace System.Data.Linq
             }
         }
 
+        /// <summary>
+        /// Each operation opens and closes its own connection, so nothing is left to release.
+        /// </summary>
         public void Dispose()
         {
         }
