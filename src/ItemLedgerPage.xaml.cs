@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Phone.Controls;
@@ -80,11 +82,11 @@ namespace StockManager
             int itrTransactions = 0;
             LedgerRow row;
             Transaction thisTransaction= new Transaction();
-            // Insert(0) reverses the order, so movements appear in the reverse of their order in
-            // the shared collection.
-            while (itrTransactions < App.TransactionViewModel.TransactionsObservableCollection.Count)
+            // Movements are taken by date, and in the order they were entered within a day.
+            List<Transaction> transactions = App.TransactionViewModel.TransactionsObservableCollection.OrderBy(t => t.Date).ThenBy(t => t.Id).ToList();
+            while (itrTransactions < transactions.Count)
             {
-                thisTransaction = App.TransactionViewModel.TransactionsObservableCollection[itrTransactions];
+                thisTransaction = transactions[itrTransactions];
                 if (thisTransaction.ItemId == itm.Id)
                 {
                 row = new LedgerRow();
@@ -92,7 +94,7 @@ namespace StockManager
                 row.Date = thisTransaction.Date.ToShortDateString();
                 row.QuantityIn = thisTransaction.QuantityIn;
                 row.QuantityOut = thisTransaction.QuantityOut;
-                LedgerRowsObservableCollection.Insert(0,row);
+                LedgerRowsObservableCollection.Add(row);
                 }
                 itrTransactions++;
             }

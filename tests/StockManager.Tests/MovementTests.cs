@@ -138,15 +138,17 @@ namespace StockManager.Tests
             phone.Run(Move("2026-02-01", "Soap", "0", "3"));
             phone.Run(Move("2026-01-01", "Soap", "5", "0"));
             phone.Run(Move("2026-01-15", "Bread", "7", "0"));
+            phone.Run(Move("2026-02-01", "Soap", "4", "0"));
             phone.Run("back", "tap itemLedgerOption");
             Assert.Contains("Item not specified", phone.Run("tap generateButton"));
             Assert.Contains("Invalid item", phone.Run("type item Milk", "tap generateButton"));
 
             string shown = phone.Run("type item soap", "tap generateButton", "show");
-            Assert.Contains("ledgerListBox: 3 rows", shown);
+            Assert.Contains("ledgerListBox: 4 rows", shown);
             Assert.Contains("0: Op.Stk | 0 | 10 | 0 | 10", shown);
             Assert.Contains("1: 01/01/2026 | 10 | 5 | 0 | 15", shown);
             Assert.Contains("2: 02/01/2026 | 15 | 0 | 3 | 12", shown);
+            Assert.Contains("3: 02/01/2026 | 12 | 4 | 0 | 16", shown);
             Assert.Contains("ledgerListBox: 0 rows", phone.Run("type item Bread", "show"));
         }
 
