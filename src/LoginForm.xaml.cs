@@ -55,7 +55,7 @@ namespace StockManager
             for (int i=0;i<App.UserViewModel.UsersObservableCollection.Count;++i)
             {
                 user = App.UserViewModel.UsersObservableCollection[i];
-                if(user.Username.ToUpper().Equals(userString.ToUpper()) && string.Equals(user.Password, passString, StringComparison.Ordinal))
+                if(user.Username.ToUpper().Equals(userString.ToUpper()) && App.UserViewModel.PasswordMatches(user.Password, passString))
                 {
                     found = true;
                     break;

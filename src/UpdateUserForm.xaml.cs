@@ -68,7 +68,7 @@ namespace StockManager
             for (var count = 0; count < App.UserViewModel.UsersObservableCollection.Count; count++)
             {
                 Model.User user=App.UserViewModel.UsersObservableCollection[count];
-                if (user.Username.ToUpper().Equals(username1.ToUpper()) && user.Password.ToUpper().Equals(password1.ToUpper()))
+                if (user.Username.ToUpper().Equals(username1.ToUpper()) && App.UserViewModel.PasswordMatches(user.Password, password1))
                 {
                     user.Password = newPassword1;
                     App.UserViewModel.UpdateUser(user);

@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel;
+using System.Security.Cryptography;
 using StockManager.Model;
 using System.Linq;
 using System.Collections.ObjectModel;
@@ -84,6 +86,7 @@ namespace StockManager.ViewModel
         /// <param name="user"></param>
         public void AddUser(User user)
         {
+            user.Password = HashPassword(user.Password);
             App.ViewModel.StockManagerDatabase.Users.InsertOnSubmit(user);
             //For Submitting changes to the database
             App.ViewModel.StockManagerDatabase.SubmitChanges();
@@ -119,9 +122,37 @@ namespace StockManager.ViewModel
 
             // FirstOrDefault yields null when no row has this Id, and the next line then throws.
             User userToAddInDatabase = userInDatabase.FirstOrDefault<User>();
-            // Only the password is copied; the username stored in the row stays as it was.
-            userToAddInDatabase.Password = user.Password;
+            // Only the password is copied, hashed; the username stored in the row stays as it was.
+            userToAddInDatabase.Password = HashPassword(user.Password);
             App.ViewModel.StockManagerDatabase.SubmitChanges();
+        }
+
+        private const string HashPrefix = "pbkdf2:";
+
+        /// <summary>
+        /// A salted PBKDF2 hash of the password, kept as "pbkdf2:salt:hash" in Base64.
+        /// </summary>
+        private static string HashPassword(string password)
+        {
+            return HashPassword(password, RandomNumberGenerator.GetBytes(16));
+        }
+
+        private static string HashPassword(string password, byte[] salt)
+        {
+            byte[] hash = Rfc2898DeriveBytes.Pbkdf2(password, salt, 100000, HashAlgorithmName.SHA256, 32);
+            return HashPrefix + Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(hash);
+        }
+
+        /// <summary>
+        /// Checks a typed password, exactly, against a stored one. Rows written before passwords
+        /// were hashed hold plain text, and are compared as such until the password is changed.
+        /// </summary>
+        public bool PasswordMatches(string storedPassword, string password)
+        {
+            if (!storedPassword.StartsWith(HashPrefix, StringComparison.Ordinal))
+                return string.Equals(storedPassword, password, StringComparison.Ordinal);
+            string[] parts = storedPassword.Split(':');
+            return HashPassword(password, Convert.FromBase64String(parts[1])) == storedPassword;
         }
         #region property changed event handler
         public event PropertyChangedEventHandler PropertyChanged;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace StockManager.Tests
@@ -14,6 +15,7 @@ namespace StockManager.Tests
             string restart = phone.Start();
             Assert.Contains("== LoginForm ==", restart);
             Assert.DoesNotContain("CreateUserForm", restart);
+            Assert.NotEqual("pw", App.ViewModel.StockManagerDatabase.Users.Single().Password);
         }
 
         [Fact]

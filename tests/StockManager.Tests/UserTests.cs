@@ -16,6 +16,12 @@ namespace StockManager.Tests
             Assert.Contains("Invalid Username/Password", phone.Run("type password PW", "tap loginButton"));
             Assert.Contains("Invalid Username/Password", phone.Run("type username bob", "type password pw", "tap loginButton"));
             Assert.Contains("== OptionsPage ==", phone.Run("type username ANN", "type password pw", "tap loginButton"));
+
+            // A row stored before passwords were hashed holds plain text.
+            App.ViewModel.StockManagerDatabase.Users.InsertOnSubmit(new Model.User { Username = "old", Password = "plain" });
+            App.ViewModel.StockManagerDatabase.SubmitChanges();
+            phone.Start();
+            Assert.Contains("== OptionsPage ==", phone.Run("type username old", "type password plain", "tap loginButton"));
         }
 
         [Fact]
@@ -52,6 +58,7 @@ namespace StockManager.Tests
             Assert.Contains("New password required", phone.Run("type password pw", "tap updateUserButton"));
             Assert.Contains("Password not confirmed correctly", phone.Run("type newPassword new", "type reenterPassword neu", "tap updateUserButton"));
             Assert.Contains("Invalid Username/Password", phone.Run("type password bad", "type reenterPassword new", "tap updateUserButton"));
+            Assert.Contains("Invalid Username/Password", phone.Run("type password PW", "type newPassword new", "type reenterPassword new", "tap updateUserButton"));
 
             string shown = phone.Run("type password pw", "type newPassword new", "type reenterPassword new", "tap updateUserButton");
             Assert.Contains("Password updated successfully.", shown);
@@ -62,6 +69,7 @@ namespace StockManager.Tests
             phone.Start();
             Assert.Contains("Invalid Username/Password", phone.Run(Phone.Login));
             Assert.Contains("== OptionsPage ==", phone.Run("type username ann", "type password new", "tap loginButton"));
+            Assert.NotEqual("new", App.ViewModel.StockManagerDatabase.Users.Single().Password);
         }
 
         [Fact]
