@@ -130,11 +130,11 @@ namespace StockManager
             // controls user access, first user must be created
             if (_UserViewModel.UsersObservableCollection.Count == 0)
             {
-                ((PhoneApplicationFrame)((App)App.Current).RootFrame).Navigate(new Uri("/CreateUserForm.xaml", UriKind.Relative));
+                ((App)App.Current).RootFrame.Navigate(new Uri("/CreateUserForm.xaml", UriKind.Relative));
             }
             else
             {
-                ((PhoneApplicationFrame)((App)App.Current).RootFrame).Navigate(new Uri("/LoginForm.xaml", UriKind.Relative)); 
+                ((App)App.Current).RootFrame.Navigate(new Uri("/LoginForm.xaml", UriKind.Relative)); 
             }
         }
 

@@ -58,7 +58,7 @@ namespace StockManager
             Button deleteButton = sender as Button;
             if (deleteButton != null)
             {
-                Model.Transaction transaction = (deleteButton as FrameworkElement).DataContext as Model.Transaction;
+                Model.Transaction transaction = deleteButton.DataContext as Model.Transaction;
                 MessageBoxResult result = MessageBox.Show("Delete ? ", "Notification", MessageBoxButton.OKCancel);
                 if (result == MessageBoxResult.OK)
                 {
@@ -73,7 +73,7 @@ namespace StockManager
             Button editButton = sender as Button;
             if (editButton != null)
             {
-                Model.Transaction transaction = (editButton as FrameworkElement).DataContext as Model.Transaction;
+                Model.Transaction transaction = editButton.DataContext as Model.Transaction;
                 App.TransactionViewModel.SelectedItem = transaction;
                 App.TransactionViewModel.Id = transaction.Id;
                 App.TransactionViewModel.ItemId = transaction.ItemId;

@@ -245,7 +245,7 @@ namespace StockManager.ViewModel
         {
             // Copies every editable field onto the tracked row. FirstOrDefault yields null, and
             // the next line throws, when the Id is not stored.
-            var itemInDatabase = from itemTable in App.ViewModel.StockManagerDatabase.Items.Cast<Item>()
+            var itemInDatabase = from itemTable in App.ViewModel.StockManagerDatabase.Items
                                      where itemTable.Id == item.Id
                                      select itemTable;
 

@@ -116,7 +116,7 @@ namespace StockManager.ViewModel
         public void UpdateUser(User user)
         {
             // Matches on Id, so the argument need not be the tracked instance.
-            var userInDatabase = from userTable in App.ViewModel.StockManagerDatabase.Users.Cast<User>()
+            var userInDatabase = from userTable in App.ViewModel.StockManagerDatabase.Users
                                   where userTable.Id == user.Id
                                  select userTable;
 
