@@ -57,10 +57,7 @@ namespace StockManager
             if (strItemdescription.Length == 0)
             {
                 ledgerListBox.ItemsSource = null;
-                string messageBoxText = "Item not specified";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Item not specified", "Notification", MessageBoxButton.OK);
                 item.Focus();
 
                 return; 
@@ -69,10 +66,7 @@ namespace StockManager
             if (itm == null)
             {
                 ledgerListBox.ItemsSource = null;
-                string messageBoxText = "Invalid item";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Invalid item", "Notification", MessageBoxButton.OK);
                 item.Focus();
             
                 return; 
@@ -81,7 +75,7 @@ namespace StockManager
 
             int itrTransactions = 0;
             LedgerRow row;
-            Transaction thisTransaction= new Transaction();
+            Transaction thisTransaction;
             // Movements are taken by date, and in the order they were entered within a day.
             List<Transaction> transactions = App.TransactionViewModel.TransactionsObservableCollection.OrderBy(t => t.Date).ThenBy(t => t.Id).ToList();
             while (itrTransactions < transactions.Count)

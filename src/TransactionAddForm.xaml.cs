@@ -72,10 +72,7 @@ namespace StockManager
             string itemName = item.Text.Trim();
             if (itemName.Length == 0)
             {
-                string messageBoxText = "Item required";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Item required", "Notification", MessageBoxButton.OK);
                 item.Focus();
                 return;            
             }
@@ -89,10 +86,7 @@ namespace StockManager
             }
             else if(!Double.TryParse(quantityIn.Text.Trim(), out qtyIn))
             {
-                    string messageBoxText = "Quantity in should be a number.";
-                    const string caption = "Notification";
-                    MessageBoxButton button = MessageBoxButton.OK;
-                    MessageBox.Show(messageBoxText, caption, button);
+                    MessageBox.Show("Quantity in should be a number.", "Notification", MessageBoxButton.OK);
                     quantityIn.Focus();
                     return; 
             }
@@ -106,47 +100,32 @@ namespace StockManager
             }
             else if (!Double.TryParse(quantityOut.Text.Trim(), out qtyOut ))
             {
-                string messageBoxText = "Quantity out should be a number.";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Quantity out should be a number.", "Notification", MessageBoxButton.OK);
                 quantityOut.Focus();
                 return; 
             }
             // Sign checks run only after both fields have parsed. Checks happen in a fixed order,
             // so the first failing field gets focus.
             if (qtyIn<0.0) {
-                string messageBoxText = "Quantity in cannot be negative.";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Quantity in cannot be negative.", "Notification", MessageBoxButton.OK);
                 quantityIn.Focus();
                     return; 
                 }
             if (qtyOut<0.0) {
-                    string messageBoxText = "Quantity out cannot be negative.";
-                    const string caption = "Notification";
-                    MessageBoxButton button = MessageBoxButton.OK;
-                    MessageBox.Show(messageBoxText, caption, button);
+                    MessageBox.Show("Quantity out cannot be negative.", "Notification", MessageBoxButton.OK);
                     quantityOut.Focus();
                     return; 
                 }
             Item itm = App.ItemViewModel.GetItemByDescription(itemName);
             
             if (itm == null) {
-                string messageBoxText = "That item does not exist.";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("That item does not exist.", "Notification", MessageBoxButton.OK);
                 item.Focus();
                 return; 
                 }
             // A movement must change stock, so at least one side has to be non-zero.
             if (qtyIn==0.0 && qtyOut==0.0) {
-                string messageBoxText = "Both quantities cannot be zero.";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Both quantities cannot be zero.", "Notification", MessageBoxButton.OK);
                 quantityIn.Focus();
                 return; 
             } 
@@ -178,10 +157,7 @@ namespace StockManager
             
             App.TransactionViewModel.Add(t);
             
-            string messageBoxTextendit = "Transaction Added";
-            const string captionedit = "Notification";
-            MessageBoxButton buttonedit = MessageBoxButton.OK;
-            MessageBox.Show(messageBoxTextendit, captionedit, buttonedit);
+            MessageBox.Show("Transaction Added", "Notification", MessageBoxButton.OK);
             // Reset ignores its arguments, so nulls are enough here. It clears the form for the
             // next entry.
             resetButton_Click(null, null);

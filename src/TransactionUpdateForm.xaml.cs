@@ -74,10 +74,7 @@ namespace StockManager
             string itemName = item.Text.Trim();
             if (itemName.Length == 0)
             {
-                string messageBoxText = "Item required";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Item required", "Notification", MessageBoxButton.OK);
                 item.Focus();
                 return;
             }
@@ -90,10 +87,7 @@ namespace StockManager
             }
             else if (!Double.TryParse(quantityIn.Text.Trim(), out qtyIn))
             {
-                string messageBoxText = "Quantity in should be a number.";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Quantity in should be a number.", "Notification", MessageBoxButton.OK);
                 quantityIn.Focus();
                 return;
             }
@@ -107,28 +101,19 @@ namespace StockManager
             }
             else if (!Double.TryParse(quantityOut.Text.Trim(), out qtyOut))
             {
-                string messageBoxText = "Quantity out should be a number.";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Quantity out should be a number.", "Notification", MessageBoxButton.OK);
                 quantityOut.Focus();
                 return;
             }
             if (qtyIn < 0.0)
             {
-                string messageBoxText = "Quantity in cannot be negative.";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Quantity in cannot be negative.", "Notification", MessageBoxButton.OK);
                 quantityIn.Focus();
                 return;
             }
             if (qtyOut < 0.0)
             {
-                string messageBoxText = "Quantity out cannot be negative.";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Quantity out cannot be negative.", "Notification", MessageBoxButton.OK);
                 quantityOut.Focus();
                 return;
             }
@@ -136,19 +121,13 @@ namespace StockManager
 
             if (itm == null)
             {
-                string messageBoxText = "That item does not exist.";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("That item does not exist.", "Notification", MessageBoxButton.OK);
                 item.Focus();
                 return;
             }
             if (qtyIn == 0.0 && qtyOut == 0.0)
             {
-                string messageBoxText = "Both quantities cannot be zero.";
-                const string caption = "Notification";
-                MessageBoxButton button = MessageBoxButton.OK;
-                MessageBox.Show(messageBoxText, caption, button);
+                MessageBox.Show("Both quantities cannot be zero.", "Notification", MessageBoxButton.OK);
                 quantityIn.Focus();
                 return;
             }
@@ -181,10 +160,7 @@ namespace StockManager
             // had before.
             App.TransactionViewModel.Update(t, originalItemId,originalQuantityIn,originalQuantityOut);
 
-            string messageBoxTextendit = "Transaction updated";
-            const string captionedit = "Notification";
-            MessageBoxButton buttonedit = MessageBoxButton.OK;
-            MessageBox.Show(messageBoxTextendit, captionedit, buttonedit);
+            MessageBox.Show("Transaction updated", "Notification", MessageBoxButton.OK);
             // Reset reloads from SelectedItem, which is now t with its new values, so the form
             // shows what was saved.
             resetButton_Click(null, null);
