@@ -121,8 +121,8 @@ namespace StockManager
             //Checking for item existence
             for (int count = 0; count < App.ItemViewModel.ItemsObservableCollection.Count; count++)
             {
-                Model.Item item2 = App.ItemViewModel.ItemsObservableCollection[count];
-                if (item2.Description.ToUpper().Trim().Equals(item1.ToUpper().Trim()))
+                Model.Item existingItem = App.ItemViewModel.ItemsObservableCollection[count];
+                if (existingItem.Description.ToUpper().Trim().Equals(item1.ToUpper().Trim()))
                 {
                     MessageBox.Show("This item already exists", "Notification", MessageBoxButton.OK);
                     item.Focus();
@@ -130,42 +130,42 @@ namespace StockManager
                 }
             }
 
-            BindingExpression into = item.GetBindingExpression(TextBox.TextProperty);
-            if (into != null)
+            BindingExpression bindingExpression = item.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null)
             {
-                into.UpdateSource();
+                bindingExpression.UpdateSource();
             }
 
-            into = openingStock.GetBindingExpression(TextBox.TextProperty);
-            if (into != null)
+            bindingExpression = openingStock.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null)
             {
-                into.UpdateSource();
+                bindingExpression.UpdateSource();
             }
 
-            into = unitOfMeasurement.GetBindingExpression(TextBox.TextProperty);
-            if (into != null)
+            bindingExpression = unitOfMeasurement.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null)
             {
-                into.UpdateSource();
+                bindingExpression.UpdateSource();
             }
 
-            into = reorderLevel.GetBindingExpression(TextBox.TextProperty);
-            if (into != null)
+            bindingExpression = reorderLevel.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null)
             {
-                into.UpdateSource();
+                bindingExpression.UpdateSource();
             }
 
-            Model.Item item1_ = new Model.Item();
-            item1_.Description = item1.Trim();
-            item1_.OpeningStock = openingStock1;
-            item1_.UnitOfMeasurement = unitOfMeasurement1;
-            item1_.ReorderLevel = reorderLevel1;
+            Model.Item newItem = new Model.Item();
+            newItem.Description = item1.Trim();
+            newItem.OpeningStock = openingStock1;
+            newItem.UnitOfMeasurement = unitOfMeasurement1;
+            newItem.ReorderLevel = reorderLevel1;
 
-            App.ItemViewModel.AddItem(item1_);
+            App.ItemViewModel.AddItem(newItem);
             MessageBox.Show("Item Added", "Notification", MessageBoxButton.OK);
             this.resetButton_Click(null, null);
             item.Focus();
             //Selecting item in the UI
-            App.ItemViewModel.SelectedItem = item1_;
+            App.ItemViewModel.SelectedItem = newItem;
 
 
         }

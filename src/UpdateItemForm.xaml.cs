@@ -133,8 +133,8 @@ namespace StockManager
             //Checking for the existence of the item
             for (int count = 0; count < App.ItemViewModel.ItemsObservableCollection.Count; count++)
             {
-                Model.Item item2 = App.ItemViewModel.ItemsObservableCollection[count];
-                if (item2.Description.ToUpper().Trim().Equals(item1.ToUpper().Trim()) && item2.Id != _ItemViewModel.Id)
+                Model.Item existingItem = App.ItemViewModel.ItemsObservableCollection[count];
+                if (existingItem.Description.ToUpper().Trim().Equals(item1.ToUpper().Trim()) && existingItem.Id != _ItemViewModel.Id)
                 {
                     MessageBox.Show("This item already exists", "Notification", MessageBoxButton.OK);
                     item.Focus();
@@ -142,38 +142,38 @@ namespace StockManager
                 }
             }
 
-            BindingExpression into = item.GetBindingExpression(TextBox.TextProperty);
-            if (into != null)
+            BindingExpression bindingExpression = item.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null)
             {
-                into.UpdateSource();
+                bindingExpression.UpdateSource();
             }
 
-            into = openingStock.GetBindingExpression(TextBox.TextProperty);
-            if (into != null)
+            bindingExpression = openingStock.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null)
             {
-                into.UpdateSource();
+                bindingExpression.UpdateSource();
             }
 
-            into = unitOfMeasurement.GetBindingExpression(TextBox.TextProperty);
-            if (into != null)
+            bindingExpression = unitOfMeasurement.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null)
             {
-                into.UpdateSource();
+                bindingExpression.UpdateSource();
             }
 
-            into = reorderLevel.GetBindingExpression(TextBox.TextProperty);
-            if (into != null)
+            bindingExpression = reorderLevel.GetBindingExpression(TextBox.TextProperty);
+            if (bindingExpression != null)
             {
-                into.UpdateSource();
+                bindingExpression.UpdateSource();
             }
 
-            Model.Item item1_ = App.ItemViewModel.SelectedItem;
-            item1_.Id = _ItemViewModel.Id;
-            item1_.Description = item1;
-            item1_.OpeningStock = openingStock1;
-            item1_.UnitOfMeasurement = unitOfMeasurement1;
-            item1_.ReorderLevel = reorderLevel1;
+            Model.Item selectedItem = App.ItemViewModel.SelectedItem;
+            selectedItem.Id = _ItemViewModel.Id;
+            selectedItem.Description = item1;
+            selectedItem.OpeningStock = openingStock1;
+            selectedItem.UnitOfMeasurement = unitOfMeasurement1;
+            selectedItem.ReorderLevel = reorderLevel1;
 
-            App.ItemViewModel.UpdateItem(item1_);
+            App.ItemViewModel.UpdateItem(selectedItem);
 
             this.NavigationService.GoBack();
         }

@@ -11,14 +11,14 @@ namespace StockManager.Model
         /// </summary>
         public static void PopulateUser()
         {
-            User i = new User();
-            i.Username = "aaa";
-            i.Password = "aaa";
-            App.UserViewModel.AddUser(i);
-            User i1 = new User();
-            i1.Username = "bbb";
-            i1.Password = "bbb";
-            App.UserViewModel.AddUser(i1);
+            User user1 = new User();
+            user1.Username = "aaa";
+            user1.Password = "aaa";
+            App.UserViewModel.AddUser(user1);
+            User user2 = new User();
+            user2.Username = "bbb";
+            user2.Password = "bbb";
+            App.UserViewModel.AddUser(user2);
         }
         public static void PopulateItem() {
             // i + 64 gives the letters A to Z. For i = 1 the description is "AAAA", the unit "AA",

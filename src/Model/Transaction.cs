@@ -128,10 +128,10 @@ namespace StockManager.Model
         /// Compares the other transaction's date with this one, the reverse of the usual order, so
         /// sorting puts the newest first. The cast throws if the argument is not a Transaction.
         /// </summary>
-        public int CompareTo(object i)
+        public int CompareTo(object obj)
         {
-            Transaction ti = (Transaction)i;
-            return ti.Date.CompareTo(_Date);
+            Transaction transaction = (Transaction)obj;
+            return transaction.Date.CompareTo(_Date);
         }
         public override string ToString()
         {

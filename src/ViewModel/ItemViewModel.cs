@@ -249,14 +249,14 @@ namespace StockManager.ViewModel
                                      where itemTable.Id == item.Id
                                      select itemTable;
 
-            Item itemToAddInDatabase = itemInDatabase.FirstOrDefault<Item>();
-            itemToAddInDatabase.Description = item.Description;
-            itemToAddInDatabase.OpeningStock = item.OpeningStock;
-            itemToAddInDatabase.TotalIn = item.TotalIn;
-            itemToAddInDatabase.TotalOut = item.TotalOut;
-            itemToAddInDatabase.StockInHand = item.StockInHand;
-            itemToAddInDatabase.UnitOfMeasurement = item.UnitOfMeasurement;
-            itemToAddInDatabase.ReorderLevel = item.ReorderLevel;
+            Item itemToUpdateInDatabase = itemInDatabase.FirstOrDefault<Item>();
+            itemToUpdateInDatabase.Description = item.Description;
+            itemToUpdateInDatabase.OpeningStock = item.OpeningStock;
+            itemToUpdateInDatabase.TotalIn = item.TotalIn;
+            itemToUpdateInDatabase.TotalOut = item.TotalOut;
+            itemToUpdateInDatabase.StockInHand = item.StockInHand;
+            itemToUpdateInDatabase.UnitOfMeasurement = item.UnitOfMeasurement;
+            itemToUpdateInDatabase.ReorderLevel = item.ReorderLevel;
 
             App.ViewModel.StockManagerDatabase.SubmitChanges();
         }
@@ -285,14 +285,14 @@ namespace StockManager.ViewModel
         //To get the item with a specific Id
         public Item GetItemById(int id)
         {
-            Item i = null;
+            Item item = null;
             bool found = false;
             // A linear scan of the loaded list, not a database query, so only items loaded or
             // added here are found.
             for (int j = 0 ; j < ItemsObservableCollection.Count; j++ )
             {
-                i = ItemsObservableCollection[j];
-                if (i.Id == id)
+                item = ItemsObservableCollection[j];
+                if (item.Id == id)
                 {
                     found = true;
                     break;
@@ -300,7 +300,7 @@ namespace StockManager.ViewModel
             }
 
             if (found)
-                return i;
+                return item;
             else
                 return null;
         }
@@ -308,13 +308,13 @@ namespace StockManager.ViewModel
         public Item GetItemByDescription(string description)
         {
             
-            Item i = null;
+            Item item = null;
             bool found = false;
             for (int j = 0; j < ItemsObservableCollection.Count; j++)
             {
-                i = ItemsObservableCollection[j];
+                item = ItemsObservableCollection[j];
                 // Compares without regard to case or surrounding spaces; the first match wins.
-                if (i.Description.ToUpper().Trim().Equals(description.ToUpper().Trim()))
+                if (item.Description.ToUpper().Trim().Equals(description.ToUpper().Trim()))
                 {
                     found = true;
                     break;
@@ -322,7 +322,7 @@ namespace StockManager.ViewModel
             }
 
             if (found)
-                return i;
+                return item;
             else
                 return null;
         }

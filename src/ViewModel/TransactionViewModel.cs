@@ -139,9 +139,9 @@ namespace StockManager.ViewModel
 
         public void LoadTransactionsFromDatabase()
         {
-            var TransactionsInDatabase = from item in App.ViewModel.StockManagerDatabase.Transactions
-                                     select item;
-            TransactionsObservableCollection = new SortedObservableCollection<Transaction>(TransactionsInDatabase);
+            var transactionsInDatabase = from transaction in App.ViewModel.StockManagerDatabase.Transactions
+                                     select transaction;
+            TransactionsObservableCollection = new SortedObservableCollection<Transaction>(transactionsInDatabase);
         }
 
 

@@ -121,9 +121,9 @@ namespace StockManager.ViewModel
                                  select userTable;
 
             // FirstOrDefault yields null when no row has this Id, and the next line then throws.
-            User userToAddInDatabase = userInDatabase.FirstOrDefault<User>();
+            User userToUpdateInDatabase = userInDatabase.FirstOrDefault<User>();
             // Only the password is copied, hashed; the username stored in the row stays as it was.
-            userToAddInDatabase.Password = HashPassword(user.Password);
+            userToUpdateInDatabase.Password = HashPassword(user.Password);
             App.ViewModel.StockManagerDatabase.SubmitChanges();
         }
 
